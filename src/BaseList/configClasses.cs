@@ -35,6 +35,14 @@ namespace BaseList
         public List<BaseEntry> socks5list;
     }
 
+    public class Socks5User: BaseEntry
+    {
+    }
+
+    public class IpRange: BaseEntry
+    {
+    }
+
     public class Socks5Entry: BaseEntry
     {
         public string ip = "";

@@ -535,4 +535,85 @@ namespace ObroLin
 			return new ExcludeCompleteDirEdit(_entry);
 		}
 	}
+	/// <summary>
+	/// ExcludeDirList editor
+	/// </summary>
+	public class ExcludeDirListEditor : BaseEditor
+	{
+		
+		#region Generated
+
+		private System.ComponentModel.IContainer components;
+
+		/// <summary>
+		/// Clean up any resources being used.
+		/// </summary>
+		protected override void Dispose( bool disposing )
+		{
+			if( disposing ) 
+			{
+				if ( components != null )
+				{
+					components.Dispose();
+				}
+			}
+			base.Dispose( disposing );
+		}
+
+		/// <summary>
+		/// Required method for Designer support - do not modify
+		/// the contents of this method with the code editor.
+		/// </summary>
+		private void InitializeComponent()
+		{
+			this.components = new System.ComponentModel.Container();
+		}
+		
+		#endregion
+		
+		public ExcludeDirListEditor()
+		{
+			InitializeComponent();
+			
+			groupBoxMain.Text = "ExcludeDirListList";
+		}
+		
+		public override void Reload()
+		{
+			try
+			{
+				if ( _list != null )
+				{
+					listBoxMain.Items.Clear();
+					for ( int i=0; i<_list.Count; i++ )
+					{
+						listBoxMain.Items.Add(((BaseList.DirListExcludeDir)_list[i]).dir);
+					}
+				}
+			}
+			catch (Exception ex)
+			{
+			}
+		}
+		
+		protected override void buttonNew_Click(object sender, System.EventArgs e)
+		{
+			try
+			{
+				BaseList.DirListExcludeDir newEntry = new BaseList.DirListExcludeDir();
+				newEntry.dir = "-NEW-";
+				_list.Add(newEntry);
+				Reload();
+			}
+			catch (Exception ex)
+			{
+			}
+		}
+		
+		protected override BaseEdit GetEditor( int index )
+		{
+			BaseList.DirListExcludeDir _entry = (BaseList.DirListExcludeDir)_list[index];
+			return new ExcludeDirListEdit(_entry);
+		}
+	}
 }

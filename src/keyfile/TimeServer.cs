@@ -47,7 +47,7 @@ namespace keyfile
                     return false;
                 }
                 var buffer = new byte[]{ 
-					(byte)(ntpData[35] & 0x7F), 
+					ntpData[35], 
 					ntpData[34], 
 					ntpData[33], 
 					ntpData[32]

@@ -6,7 +6,7 @@ namespace openSSL
 {
 	/// <summary>
 	/// Static P/Invoke surface over the OpenSSL libraries and a helper library. The string helpers
-	/// below copy native ASCII text into managed strings and release the native memory.
+	/// below copy native ASCII text into managed strings; only memory the caller owns is released.
 	/// </summary>
 	public static class OpenSSL
 	{
@@ -347,17 +347,12 @@ namespace openSSL
 				cipher_name = SSL_CIPHER_get_name ( cipher );
 				if ( cipher_name != IntPtr.Zero )
 				{
-					name = PtrToString ( cipher_name, true );
-
-					// free structure
-					CRYPTO_free ( cipher );
+					// The name and the cipher belong to OpenSSL and are not freed here.
+					name = PtrToString ( cipher_name, false );
 				}
 				else
 				{
 					name = "Error getting cipher";
-
-					// free structure
-					CRYPTO_free ( cipher );
 				}
 			}
 			else
@@ -399,7 +394,7 @@ namespace openSSL
 			// A null pointer gives fallback text instead of an exception.
 			if ( ver != IntPtr.Zero )
 			{
-				version = PtrToString ( ver, true );
+				version = PtrToString ( ver, false );
 			}
 			else
 			{
@@ -469,7 +464,7 @@ namespace openSSL
 			string ret = "";
 			if ( ptr != IntPtr.Zero )
 			{
-				ret = PtrToString ( ptr  , true );
+				ret = PtrToString ( ptr  , false );
 			}
 			else
 			{
