@@ -36,6 +36,7 @@ public sealed class Servers : IDisposable
 		WaitForPort(FtpPort);
 		WaitForPort(SocksPort);
 		ftp.Ftp.excludelist = new BaseList.ExcludeDir(true);
+		obroLin.NetSock.SSLBaseInit();
 	}
 
 	public void Dispose()

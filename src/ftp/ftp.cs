@@ -1577,6 +1577,9 @@ namespace ftp
                         RetMsg += buffer;
                     }
 
+                    // the server sends 226 once the data connection is closed
+                    cs.Close();
+
                     if (ReadLine(ref reply, ref code) == false)
                         return false; // error occured
 
