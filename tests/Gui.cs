@@ -1,7 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Windows.Forms;
 
-/// <summary>Drives forms as a user would: find a control by name, type, click.</summary>
+/// <summary>Drives forms as a user would: find a control by name, type, click, answer dialogs.</summary>
 public static class Gui
 {
 	public static T Find<T>(Control parent, string name) where T : Control
@@ -27,5 +28,45 @@ public static class Gui
 		host.Show();
 		Application.DoEvents();
 		return host;
+	}
+
+	/// <summary>
+	/// Runs action; each modal dialog it opens is handed to answer once, which must close it.
+	/// Returns the dialogs' titles.
+	/// </summary>
+	public static List<string> Answering(Action action, Action<Form> answer)
+	{
+		List<string> seen = new List<string>();
+		List<Form> answered = new List<Form>();
+		Timer timer = new Timer();
+		timer.Interval = 50;
+		timer.Tick += (s, e) =>
+		{
+			foreach (Form f in new List<Form>(OpenForms()))
+			{
+				if (f.Modal && f.Visible && !answered.Contains(f))
+				{
+					answered.Add(f);
+					seen.Add(f.Text);
+					answer(f);
+				}
+			}
+		};
+		timer.Start();
+		try
+		{
+			action();
+		}
+		finally
+		{
+			timer.Stop();
+			timer.Dispose();
+		}
+		return seen;
+	}
+
+	private static IEnumerable<Form> OpenForms()
+	{
+		foreach (Form f in Application.OpenForms) yield return f;
 	}
 }
