@@ -20,6 +20,20 @@ public static class Gui
 		Find<Control>(parent, name).Text = text;
 	}
 
+	/// <summary>Selects a row of a list editor and double-clicks it.</summary>
+	public static void DoubleClick(ObroLin.BaseEditor editor, int row)
+	{
+		editor.listBoxMain.SelectedIndex = row;
+		typeof(Control).GetMethod("OnDoubleClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+			.Invoke(editor.listBoxMain, new object[] { EventArgs.Empty });
+	}
+
+	/// <summary>Double-clicks a row; the edit dialog that opens is filled by fill, then Ok is pressed.</summary>
+	public static void Edit(ObroLin.BaseEditor editor, int row, Action<Form> fill)
+	{
+		Answering(() => DoubleClick(editor, row), f => { fill(f); Click(f, "buttonOk"); });
+	}
+
 	/// <summary>Shows the control in a form, so that its buttons can be clicked.</summary>
 	public static Form Host(Control control)
 	{
@@ -38,6 +52,7 @@ public static class Gui
 	{
 		List<string> seen = new List<string>();
 		List<Form> answered = new List<Form>();
+		Exception failure = null;
 		Timer timer = new Timer();
 		timer.Interval = 50;
 		timer.Tick += (s, e) =>
@@ -48,7 +63,15 @@ public static class Gui
 				{
 					answered.Add(f);
 					seen.Add(f.Text);
-					answer(f);
+					try
+					{
+						answer(f);
+					}
+					catch (Exception ex)
+					{
+						failure = failure ?? ex;
+						f.Close();
+					}
 				}
 			}
 		};
@@ -62,6 +85,7 @@ public static class Gui
 			timer.Stop();
 			timer.Dispose();
 		}
+		if (failure != null) throw new Exception("answering a dialog failed", failure);
 		return seen;
 	}
 
