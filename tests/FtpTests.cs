@@ -240,6 +240,7 @@ public class FtpTests
 		bool result = true;
 		Thread login = new Thread(() => result = f.Login(site, -1));
 		Stopwatch watch = Stopwatch.StartNew();
+		login.IsBackground = true;
 		login.Start();
 		using (TcpClient peer = silent.AcceptTcpClient())
 		{
@@ -261,6 +262,7 @@ public class FtpTests
 		ftp.Ftp f = new ftp.Ftp();
 		bool result = false;
 		Thread login = new Thread(() => result = f.Login(site, -1));
+		login.IsBackground = true;
 		login.Start();
 		using (TcpClient peer = listener.AcceptTcpClient())
 		{

@@ -31,7 +31,7 @@ public sealed class Servers : IDisposable
 		Run("pure-pw", "useradd " + User + " -u nobody -d " + Home + " -f " + Dir + "/passwd", Pass + "\n" + Pass + "\n");
 		Run("pure-pw", "mkdb " + Dir + "/pdb -f " + Dir + "/passwd");
 		int low = FreePort();
-		ftpd = Start("pure-ftpd", "-S 127.0.0.1," + FtpPort + " -p " + low + ":" + (low + 50) + " -Y 1 -E -2 " + Dir + "/cert.pem -l puredb:" + Dir + "/pdb");
+		ftpd = Start("/usr/sbin/pure-ftpd", "-S 127.0.0.1," + FtpPort + " -p " + low + ":" + (low + 50) + " -Y 1 -E -2 " + Dir + "/cert.pem -l puredb:" + Dir + "/pdb");
 		socks = Start("microsocks", "-i 127.0.0.1 -p " + SocksPort + " -u " + SocksUser + " -P " + SocksPass);
 		WaitForPort(FtpPort);
 		WaitForPort(SocksPort);

@@ -6,6 +6,7 @@ cd "$(dirname "$0")/.."
 dotnet build tests/Tests.csproj -c Release -nologo -v q
 dotnet build example/Example.csproj -c Release -nologo -v q
 runner=$(ls "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
+rm -f tests/bin/results.xml
 set +e
 xvfb-run -a mono "$runner" tests/bin/Release/net48/Tests.dll -noshadow -noappdomain -xml tests/bin/results.xml
 status=$?
