@@ -87,16 +87,16 @@ public class EditorTests
 			editor.list = list;
 			Gui.Edit(editor, 0, f =>
 			{
-				Gui.Type(f, "textBoxBncip", "10.1.1.1");
+				Gui.Type(f, "textBoxBncip", "127.0.0.4");
 				Gui.Type(f, "textBoxBncport", "2121");
 				Check(f, "checkBoxWorking", false);
 			});
-			Assert.Equal(new[] { "[ ] 10.1.1.1" }, Rows(editor));
+			Assert.Equal(new[] { "[ ] 127.0.0.4" }, Rows(editor));
 			Assert.Equal(2121, ((BncEntry)list[0]).port);
 			Assert.Equal(1, changed);
 
 			Gui.Answering(() => Gui.DoubleClick(editor, 0), f => { Gui.Type(f, "textBoxBncip", "x"); Gui.Click(f, "buttonCancel"); });
-			Assert.Equal("10.1.1.1", ((BncEntry)list[0]).ip);
+			Assert.Equal("127.0.0.4", ((BncEntry)list[0]).ip);
 			Assert.Equal(1, changed);
 		}
 	}

@@ -28,7 +28,7 @@ public class XmlFileTests : IDisposable
 		FtpEntryList list = new FtpEntryList();
 		list.setdeskey("config password");
 		list.AddSite("site1", "glftpd", "user", "pass");
-		list.AddBnc("site1", "10.0.0.1", 2100);
+		list.AddBnc("site1", "127.0.0.3", 2100);
 		Assert.True(list.WriteFile(typeof(FtpEntryList), file));
 		Assert.NotEqual(0x1f, File.ReadAllBytes(file)[0]);
 
