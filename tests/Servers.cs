@@ -78,8 +78,6 @@ public sealed class Servers : IDisposable
 		psi.RedirectStandardOutput = true;
 		psi.RedirectStandardError = true;
 		Process p = Process.Start(psi);
-		p.OutputDataReceived += (s, e) => { };
-		p.ErrorDataReceived += (s, e) => { };
 		p.BeginOutputReadLine();
 		p.BeginErrorReadLine();
 		return p;

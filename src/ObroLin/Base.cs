@@ -535,6 +535,7 @@ namespace ObroLin
 			return new ExcludeCompleteDirEdit(_entry);
 		}
 	}
+
 	/// <summary>
 	/// ExcludeDirList editor
 	/// </summary>
