@@ -11,5 +11,5 @@ set +e
 xvfb-run -a mono "$runner" tests/bin/Release/net48/Tests.dll -noshadow -noappdomain -xml tests/bin/results.xml
 status=$?
 set -e
-sed -n 's/.*<assembly [^>]*passed="\([0-9]*\)" failed="\([0-9]*\)".*/\1 passed, \2 failed/p' tests/bin/results.xml | head -1
+echo "$(grep -o '<assembly [^>]*>' tests/bin/results.xml | sed -n 's/.* passed="\([0-9]*\)" failed="\([0-9]*\)".*/\1 passed, \2 failed/p')"
 exit $status
