@@ -250,6 +250,10 @@ public class FtpTests
 		Assert.False(result);
 		Assert.True(watch.Elapsed.TotalSeconds < 20);
 		silent.Stop();
+
+		// Login clears the abort again.
+		Assert.True(f.Login(servers.Site(false), -1));
+		f.Logoff();
 	}
 
 	[Fact]

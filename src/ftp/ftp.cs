@@ -684,8 +684,7 @@ namespace ftp
                 Monitor.Enter(ftplock);
 
                 _abort = value;
-                if(value == true)
-                    cs.abort = true;
+                cs.abort = value;
 
                 Monitor.Exit(ftplock);
             }
