@@ -83,7 +83,8 @@ public sealed class Servers : IDisposable
 		return p;
 	}
 
-	public static void Run(string file, string args, string input = null)
+	/// <summary>Runs a command to its end and returns what it printed; throws when it fails.</summary>
+	public static string Run(string file, string args, string input = null)
 	{
 		ProcessStartInfo psi = new ProcessStartInfo(file, args);
 		psi.UseShellExecute = false;
@@ -94,10 +95,11 @@ public sealed class Servers : IDisposable
 		{
 			if (input != null) p.StandardInput.Write(input);
 			p.StandardInput.Close();
-			p.StandardOutput.ReadToEnd();
+			string output = p.StandardOutput.ReadToEnd();
 			string err = p.StandardError.ReadToEnd();
 			if (!p.WaitForExit(60000) || p.ExitCode != 0)
 				throw new Exception(file + " " + args + " failed: " + err);
+			return output;
 		}
 	}
 

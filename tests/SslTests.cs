@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using obroLin;
@@ -55,7 +54,7 @@ public class SslTests
 		IntPtr ssl = (IntPtr)typeof(ClientSock).GetField("ssl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(cs);
 
 		Assert.Matches("^[A-Z0-9_-]+$", OpenSSL.SSL_cipher(ssl));
-		string x509 = Output("openssl", "x509 -noout -fingerprint -sha1 -in " + servers.Cert);
+		string x509 = Servers.Run("openssl", "x509 -noout -fingerprint -sha1 -in " + servers.Cert);
 		Assert.Equal(x509.Substring(x509.IndexOf('=') + 1).Trim(), OpenSSL.SSL_fingerprint(ssl));
 		cs.Close();
 	}
@@ -94,28 +93,8 @@ public class SslTests
 		byte[] one = new byte[135];
 		one[134] = 1;
 		Assert.False(OpenSSL.DH1080_comp(priv, Convert.ToBase64String(one) + "A", ref secret));
-		byte[] pminus1 = HexToBytes("FBE1022E23D213E8ACFA9AE8B9DFADA3EA6B7AC7A7B7E95AB5EB2DF858921FEADE95E6AC7BE7DE6ADBAB8A783E7AF7A7FA6A2B7BEB1E72EAE2B72F9FA2BFB2A2EFBEFAC868BADB3E828FA8BADFADA3E4CC1BE7E8AFE85E9698A783EB68FA07A77AB6AD7BEB618ACF9CA2897EB28A6189EFA07AB99A8A7FA9AE299EFA7BA66DEAFEFBEFBF0B7D8A");
+		byte[] pminus1 = new xmlfile.XmlFile().hex2byte("FBE1022E23D213E8ACFA9AE8B9DFADA3EA6B7AC7A7B7E95AB5EB2DF858921FEADE95E6AC7BE7DE6ADBAB8A783E7AF7A7FA6A2B7BEB1E72EAE2B72F9FA2BFB2A2EFBEFAC868BADB3E828FA8BADFADA3E4CC1BE7E8AFE85E9698A783EB68FA07A77AB6AD7BEB618ACF9CA2897EB28A6189EFA07AB99A8A7FA9AE299EFA7BA66DEAFEFBEFBF0B7D8A");
 		Assert.False(OpenSSL.DH1080_comp(priv, Convert.ToBase64String(pminus1) + "A", ref secret));
 		Assert.Equal("unchanged", secret);
-	}
-
-	private static byte[] HexToBytes(string hex)
-	{
-		byte[] b = new byte[hex.Length / 2];
-		for (int i = 0; i < b.Length; i++) b[i] = Convert.ToByte(hex.Substring(i * 2, 2), 16);
-		return b;
-	}
-
-	private static string Output(string file, string args)
-	{
-		ProcessStartInfo psi = new ProcessStartInfo(file, args);
-		psi.UseShellExecute = false;
-		psi.RedirectStandardOutput = true;
-		using (Process p = Process.Start(psi))
-		{
-			string o = p.StandardOutput.ReadToEnd();
-			p.WaitForExit();
-			return o;
-		}
 	}
 }
