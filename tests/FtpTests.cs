@@ -174,6 +174,14 @@ public class FtpTests
 		Assert.True(f.CompleteCheck("/half", ref list, ref complete));
 		Assert.False(complete);
 		Assert.Equal(new[] { "/half is incomplete ([REL] - 50% Complete - [REL])" }, list);
+
+		// a complete CD2 does not undo an incomplete CD1
+		Directory.CreateDirectory(Path.Combine(servers.Home, "multi/CD1/[REL] - 40% Complete - [REL]"));
+		Directory.CreateDirectory(Path.Combine(servers.Home, "multi/CD2/[REL] - ( 1M 2F - COMPLETE ) - [REL]"));
+		list.Clear();
+		Assert.True(f.CompleteCheck("/multi", ref list, ref complete));
+		Assert.False(complete);
+		Assert.Equal(new[] { "/multi/CD1 is incomplete ([REL] - 40% Complete - [REL])", "/multi/CD2 is complete" }, list);
 		f.Logoff();
 	}
 

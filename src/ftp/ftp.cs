@@ -1410,8 +1410,13 @@ namespace ftp
                             }
 
                             // search in dir
-                            if (recurse == false || CompleteCheck(relpath + "/" + dirname, ref list, ref complete) == true)
+                            bool subcomplete = true;
+                            if (recurse == false || CompleteCheck(relpath + "/" + dirname, ref list, ref subcomplete) == true)
+                            {
+                                if (subcomplete == false)
+                                    complete = false;
                                 continue;
+                            }
                             else
                                 return false;
                         }
