@@ -327,7 +327,11 @@ public class EditorTests
 	public void SiteSectionEdit_writes_the_name()
 	{
 		SectionEntry section = new SectionEntry { name = "old" };
-		Ok(new SiteSectionEdit(section), f => Gui.Type(f, "textBoxSection", "0DAY"));
+		Ok(new SiteSectionEdit(section), f =>
+		{
+			Assert.False(Gui.Find<Button>(f, "buttonOk").Bounds.IntersectsWith(Gui.Find<Button>(f, "buttonCancel").Bounds));
+			Gui.Type(f, "textBoxSection", "0DAY");
+		});
 		Assert.Equal("0DAY", section.name);
 	}
 

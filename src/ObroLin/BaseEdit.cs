@@ -67,8 +67,6 @@ namespace ObroLin
 			// 
 			// BaseEdit
 			// 
-			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.CancelButton = this.buttonCancel;
 			this.ClientSize = new System.Drawing.Size(180, 47);
 			this.Controls.Add(this.buttonOk);
