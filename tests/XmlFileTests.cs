@@ -206,6 +206,6 @@ public class XmlFileTests : IDisposable
 		Assert.Equal("a9993e364706816aba3e25717850c26c9cd0d89d", x.getSHA1("abc"));
 		Assert.Equal("00ab7f", x.byte2hex(new byte[] { 0x00, 0xab, 0x7f }));
 		Assert.Equal(new byte[] { 0x00, 0xab, 0x7f }, x.hex2byte("00AB7F"));
-		Assert.Equal(new byte[] { 0 }, x.hex2byte("zz"));
+		Assert.Empty(x.hex2byte("zz"));
 	}
 }

@@ -22,7 +22,6 @@ namespace xmlfile
 
 			try {
                 stream = new MemoryStream();
-                outStream = new FileStream(filename, FileMode.Create, FileAccess.Write);
                 XmlSerializer serializer = new XmlSerializer(type);
                 serializer.Serialize(stream, this);
 
@@ -50,6 +49,7 @@ namespace xmlfile
                 }
 
                 streamtemp2.Seek(0, SeekOrigin.Begin);
+                outStream = new FileStream(filename, FileMode.Create, FileAccess.Write);
                 outStream.Write(streamtemp2.ToArray(), 0, (int)streamtemp2.Length);
 
                 streamtemp2.Close();
@@ -240,8 +240,7 @@ namespace xmlfile
                 return res;
 			} catch (Exception e){
 				e.ToString();
-                byte[] res = new byte[1];
-                res[0] = 0;
+                byte[] res = new byte[0];
                 return res;
 			}
         }
