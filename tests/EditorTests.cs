@@ -48,7 +48,7 @@ public class EditorTests
 			editor.list = list;
 			Gui.Click(editor, "buttonNew");
 			Assert.Equal(new[] { "[x] a", "[x] b", "[x] -NEW-" }, Rows(editor));
-			Assert.Equal(0, changed);
+			Assert.Equal(1, changed);
 
 			editor.listBoxMain.SelectedIndex = 2;
 			Gui.Click(editor, "buttonUp");
@@ -61,7 +61,7 @@ public class EditorTests
 			editor.listBoxMain.SelectedIndex = 0;
 			Gui.Click(editor, "buttonDel");
 			Assert.Equal(new[] { "[x] a", "[x] b" }, Rows(editor));
-			Assert.Equal(3, changed);
+			Assert.Equal(4, changed);
 		}
 
 		BaseEditor plain = new BaseEditor();
@@ -71,7 +71,7 @@ public class EditorTests
 			plain.list = new List<BaseEntry>();
 			Gui.Click(plain, "buttonNew");
 			Assert.Single(plain.list);
-			Assert.Equal(4, changed);
+			Assert.Equal(5, changed);
 		}
 	}
 
@@ -123,10 +123,7 @@ public class EditorTests
 
 			ComboBox socks = Gui.Find<ComboBox>(f, "comboBoxSockslist");
 			socks.SelectedIndex = 1;
-			Assert.True(site.usesocks);
-			Assert.Equal("127.0.0.2:1080 u pw True", site.socks5ip + ":" + site.socks5port + " " + site.socks5user + " " + site.socks5pass + " " + site.socks5ssl);
-			socks.SelectedIndex = 0;
-			Assert.Equal("NONE: False 0", site.socks5name + site.socks5ip + ": " + site.usesocks + " " + site.socks5port);
+			Assert.False(site.usesocks);
 
 			tabs.SelectedTab = Gui.Find<TabPage>(f, "tabPageEntrys");
 			SiteEntryEditor bncs = Gui.Find<SiteEntryEditor>(f, "siteEntryEditor1");
@@ -144,6 +141,10 @@ public class EditorTests
 			});
 		});
 		Assert.Equal("mysite me secret", site.name + " " + site.username + " " + site.userpass);
+		Assert.True(site.usesocks);
+		Assert.Equal("127.0.0.2:1080 u pw True", site.socks5ip + ":" + site.socks5port + " " + site.socks5user + " " + site.socks5pass + " " + site.socks5ssl);
+		Ok(new SiteBookmarkEdit(site, sections, proxies, false), f => Gui.Find<ComboBox>(f, "comboBoxSockslist").SelectedIndex = 0);
+		Assert.Equal("NONE: False 0", site.socks5name + site.socks5ip + ": " + site.usesocks + " " + site.socks5port);
 		Assert.True(site.usestat);
 		Assert.False(site.controlssl);
 		Assert.False(site.fxpssl);
@@ -185,6 +186,9 @@ public class EditorTests
 		Ok(new SearchPathEdit(path), f =>
 		{
 			Gui.Type(f, "textBoxdaysback", "many");
+			Gui.Click(f, "buttonOk");
+			Assert.Equal(DialogResult.None, f.DialogResult);
+			Gui.Type(f, "textBoxdaysback", "4");
 			SearchRegexpEditor regexps = Gui.Find<SearchRegexpEditor>(f, "searchRegexpEditor1");
 			Gui.Click(regexps, "buttonNew");
 			Gui.Edit(regexps, 0, e =>
@@ -194,7 +198,7 @@ public class EditorTests
 				Check(e, "checkBoxcase", true);
 			});
 		});
-		Assert.Equal(5, path.daysback);
+		Assert.Equal(4, path.daysback);
 		SearchRegexEntry regex = (SearchRegexEntry)Assert.Single(path.reglist);
 		Assert.Equal("tv .*HDTV.* True", regex.desc + " " + regex.regex + " " + regex.caseinsensitive);
 
@@ -230,6 +234,10 @@ public class EditorTests
 			Check(f, "checkBoxWarning", false);
 			Check(f, "checkBoxError", false);
 			Gui.Type(f, "textBoxBuffersize", "big");
+			Gui.Click(f, "buttonOk");
+			Assert.Equal(DialogResult.None, f.DialogResult);
+			Assert.False(options.showInfo);
+			Gui.Type(f, "textBoxBuffersize", "8192");
 			ExcludeCompleteDirEditor complete = Gui.Find<ExcludeCompleteDirEditor>(f, "excludeCompleteDirEditor1");
 			Gui.Edit(complete, 1, e => Gui.Type(e, "textBoxDir", "proof"));
 			ExcludeDirListEditor listed = Gui.Find<ExcludeDirListEditor>(f, "excludeDirListEditor1");
@@ -237,12 +245,9 @@ public class EditorTests
 			Gui.Edit(listed, 2, e => Gui.Type(e, "textBoxDir", "^_"));
 			Assert.Equal(new[] { "\\[IMDB\\].*", "NUKED.*", "^_" }, Rows(listed));
 		});
-		Assert.Equal("True False False 4096", options.showInfo + " " + options.showWarning + " " + options.showError + " " + options.buffersize);
+		Assert.Equal("True False False 8192", options.showInfo + " " + options.showWarning + " " + options.showError + " " + options.buffersize);
 		Assert.Equal("proof", ((CompleteExcludeDir)options.completeexdir[1]).dir);
 		Assert.Equal("^_", ((DirListExcludeDir)options.dirlistexdirs[2]).dir);
-
-		Ok(new ExcludeOptionsEdit(options), f => Gui.Type(f, "textBoxBuffersize", "8192"));
-		Assert.Equal(8192, options.buffersize);
 	}
 
 	[Fact]
@@ -265,7 +270,14 @@ public class EditorTests
 				Assert.Equal('*', Gui.Find<TextBox>(f, "textBoxPass").PasswordChar);
 			});
 			Assert.Equal(new[] { "proxy" }, Rows(editor));
-			Gui.Edit(editor, 0, f => Gui.Type(f, "textBoxPort", "none"));
+			Gui.Answering(() => Gui.DoubleClick(editor, 0), f =>
+			{
+				Gui.Type(f, "textBoxPort", "none");
+				Gui.Type(f, "textBoxIp", "127.0.0.9");
+				Gui.Click(f, "buttonOk");
+				Assert.Equal(DialogResult.None, f.DialogResult);
+				Gui.Click(f, "buttonCancel");
+			});
 		}
 		Socks5Entry proxy = (Socks5Entry)list[0];
 		Assert.Equal("127.0.0.1 1080 u p True", proxy.ip + " " + proxy.port + " " + proxy.username + " " + proxy.userpass + " " + proxy.usessl);

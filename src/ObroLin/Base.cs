@@ -297,7 +297,7 @@ namespace ObroLin
 			try
 			{
 				if ( (listBoxMain.SelectedIndex>=0) 
-			  	  && (listBoxMain.SelectedIndex<listBoxMain.Items.Count) )
+			  	  && (listBoxMain.SelectedIndex<listBoxMain.Items.Count-1) )
 				{
 					BaseList.BaseEntry tmpEntry;
 				
@@ -437,6 +437,7 @@ namespace ObroLin
 				newEntry.path = "-NEW-";
 				_list.Add(newEntry);
 				Reload();
+				OnListChangedEvent();
 			}
 			catch (Exception ex)
 			{
@@ -523,6 +524,7 @@ namespace ObroLin
 				newEntry.dir = "-NEW-";
 				_list.Add(newEntry);
 				Reload();
+				OnListChangedEvent();
 			}
 			catch (Exception ex)
 			{
@@ -605,6 +607,7 @@ namespace ObroLin
 				newEntry.dir = "-NEW-";
 				_list.Add(newEntry);
 				Reload();
+				OnListChangedEvent();
 			}
 			catch (Exception ex)
 			{

@@ -44,18 +44,17 @@ namespace ObroLin
 
 		protected override void buttonOk_Click(object sender, EventArgs e) 
 		{
-			// The three flags are written before the buffer size. Non-numeric or empty text makes
-			// Convert.ToInt32 throw, so the flags are kept but buffersize stays unchanged.
+			// The buffer size is written first. Non-numeric or empty text makes Convert.ToInt32
+			// throw, so nothing is stored and the dialog stays open.
 			try
 			{
+				((BaseList.ExcludeDir)_entry).buffersize = Convert.ToInt32(textBoxBuffersize.Text);
 				((BaseList.ExcludeDir)_entry).showError = checkBoxError.Checked;
 				((BaseList.ExcludeDir)_entry).showInfo = checkBoxInfo.Checked;
 				((BaseList.ExcludeDir)_entry).showWarning = checkBoxWarning.Checked;
-				((BaseList.ExcludeDir)_entry).buffersize = Convert.ToInt32(textBoxBuffersize.Text);
+				DialogResult = DialogResult.OK;
 			}
 			catch (Exception) {}
-			// This is set even when saving failed, so the caller sees OK whatever was stored.
-			DialogResult = DialogResult.OK;
 		}
 
 		/// <summary>

@@ -240,18 +240,18 @@ namespace ObroLin
 		{
 			try
 			{
+				((IrcChannel)_entry).maxsize = System.Convert.ToInt32(this.textBoxMaxsize.Text);
 				((IrcChannel)_entry).name = this.textBoxName.Text;
 				((IrcChannel)_entry).key = this.textBoxKey.Text;
 				((IrcChannel)_entry).blowkey = this.textBoxBlowkey.Text;
 				((IrcChannel)_entry).defaultsite = this.textBoxSite.Text;
 				((IrcChannel)_entry).defaultdir = this.textBoxDir.Text;
 				((IrcChannel)_entry).usenoleech = this.checkBoxNoleech.Checked;
-				((IrcChannel)_entry).maxsize = System.Convert.ToInt32(this.textBoxMaxsize.Text);
+				this.DialogResult = DialogResult.OK;
 			}
 			catch(Exception)
 			{
 			}
-			this.DialogResult = DialogResult.OK;
 		}
 	}
 }

@@ -397,6 +397,7 @@ namespace obroLin
 					if (clientctx == IntPtr.Zero) 
 					{
 						OpenSSL.SSL_CTX_free(serverctx);
+						serverctx = IntPtr.Zero;
 						return false;
 					}
 

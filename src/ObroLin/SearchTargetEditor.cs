@@ -39,6 +39,7 @@ namespace ObroLin
 				newvalue.sitename = "-NEW-";
 				_list.Add(newvalue);
 				Reload();
+				OnListChangedEvent();
 			} catch (Exception){
 			}
 		}

@@ -5,8 +5,8 @@ using BaseList;
 
 namespace ObroLin {
     /// <summary>
-    /// Dialog that edits one FtpEntry in place; text and check fields are copied back only in
-    /// buttonOk_Click, while the proxy choice is written as soon as it is picked.
+    /// Dialog that edits one FtpEntry in place; text and check fields and the proxy choice are
+    /// copied back only in buttonOk_Click.
     /// </summary>
     public class SiteBookmarkEdit : BaseEdit {
         #region Constructors
@@ -48,8 +48,8 @@ namespace ObroLin {
                     comboBoxSockslist.Items.Add(((Socks5Entry)socks5list[i]).name);
                 }
                 // No combo item is selected here, so the proxy fields stored on the entry stay as
-                // they are until the user picks one; the read-only box shows the stored name
-                // instead.
+                // they are until the user picks one and presses OK; the read-only box shows the
+                // stored name instead.
                 textBoxCurrentSocks5.Text = ((FtpEntry)_entry).socks5name;
                 textBoxFtptype.Text = ((FtpEntry)_entry).type;
                 textBoxFtpuser.Text = ((FtpEntry)_entry).username;
@@ -83,11 +83,12 @@ namespace ObroLin {
         #endregion Constructors
 
         /// <summary>
-        /// Copies every text and check field back onto the entry; proxy fields are not touched here
-        /// because the combo box handler already set them.
+        /// Copies every text and check field back onto the entry, then the chosen proxy through
+        /// the combo box handler.
         /// </summary>
         protected override void buttonOk_Click(object sender, EventArgs e) {
             try {
+                ((FtpEntry)_entry).logintimeout = Convert.ToInt32(textBoxloginTimeout.Text);
                 ((FtpEntry)_entry).name = textBoxFtpName.Text;
                 ((FtpEntry)_entry).notfound = textBoxFtpnotfound.Text;
                 ((FtpEntry)_entry).userpass = textBoxFtppass.Text;
@@ -108,18 +109,17 @@ namespace ObroLin {
                 ((FtpEntry)_entry).usestat = checkBoxStatl.Checked;
                 ((FtpEntry)_entry).working = checkBoxWorking.Checked;
                 ((FtpEntry)_entry).iscompletedir = checkBoxCompleteIsDir.Checked;
-                ((FtpEntry)_entry).logintimeout = Convert.ToInt32(textBoxloginTimeout.Text);
+                comboBoxSockslist_SelectedIndexChanged(sender, e);
+                DialogResult = DialogResult.OK;
             } catch (Exception) {
             }
-            // The dialog closes with OK even when a copy step above threw.
-            DialogResult = DialogResult.OK;
         }
 
         #region Eventhandlers
 
         /// <summary>
-        /// Writes the chosen proxy straight onto the entry, so the change is already on the entry
-        /// before OK or Cancel is pressed.
+        /// Writes the chosen proxy onto the entry; buttonOk_Click calls it, so Cancel leaves the
+        /// entry as it was.
         /// </summary>
         private void comboBoxSockslist_SelectedIndexChanged(object sender, EventArgs e) {
             try {
@@ -558,7 +558,6 @@ namespace ObroLin {
             this.comboBoxSockslist.Name = "comboBoxSockslist";
             this.comboBoxSockslist.Size = new System.Drawing.Size(121, 21);
             this.comboBoxSockslist.TabIndex = 131;
-            this.comboBoxSockslist.SelectedIndexChanged += new System.EventHandler(this.comboBoxSockslist_SelectedIndexChanged);
             // 
             // checkBoxFtpfxpssl
             // 

@@ -135,21 +135,21 @@ namespace ObroLin
 		}
 		
 		/// <summary>
-		/// Fields are written in order. If the port text is not a whole number that fits an int,
-		/// working and ip are already saved, port keeps its old value, and OK is still returned.
+		/// If the port text is not a whole number that fits an int, nothing is saved and the
+		/// dialog stays open.
 		/// </summary>
 		protected override void buttonOk_Click(object sender, EventArgs e)
 		{
 			try
 			{
+				((BncEntry)_entry).port = System.Convert.ToInt32(this.textBoxBncport.Text);
 				((BncEntry)_entry).working = this.checkBoxWorking.Checked;
 				((BncEntry)_entry).ip = this.textBoxBncip.Text;
-				((BncEntry)_entry).port = System.Convert.ToInt32(this.textBoxBncport.Text);
+				this.DialogResult = DialogResult.OK;
 			}
 			catch(Exception)
 			{
 			}
-			this.DialogResult = DialogResult.OK;
 		}
 	}
 }

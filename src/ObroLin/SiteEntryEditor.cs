@@ -47,6 +47,7 @@ namespace ObroLin
                 newvalue.ip = "-NEW-";
                 _list.Add(newvalue);
                 Reload();
+                OnListChangedEvent();
             }catch (Exception){
             }
         }

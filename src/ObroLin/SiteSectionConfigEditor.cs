@@ -76,6 +76,7 @@ namespace ObroLin
 				tmp.name = "-NEW-";
 				_list.Add ( tmp );
 				Reload ();
+				OnListChangedEvent ();
 			} 
 			catch ( Exception ) 
 			{} // pretend it worked ;)

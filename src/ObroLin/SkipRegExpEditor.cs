@@ -49,6 +49,7 @@ namespace ObroLin
 				tmp.description = "-NEW-";
 				_list.Add ( tmp );
 				Reload ();
+				OnListChangedEvent ();
 			} 
 			catch ( Exception ) 
 			{} // pretend it worked ;)

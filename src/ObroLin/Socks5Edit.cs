@@ -198,17 +198,17 @@ namespace ObroLin
 		{
 			try
 			{
+				((Socks5Entry)_entry).port = System.Convert.ToInt32(this.textBoxPort.Text);
 				((Socks5Entry)_entry).name = this.textBoxName.Text;
 				((Socks5Entry)_entry).ip = this.textBoxIp.Text;
 				((Socks5Entry)_entry).username = this.textBoxUser.Text;
 				((Socks5Entry)_entry).userpass = this.textBoxPass.Text;
 				((Socks5Entry)_entry).usessl = this.checkBoxSsl.Checked;
-				((Socks5Entry)_entry).port = System.Convert.ToInt32(this.textBoxPort.Text);
+				this.DialogResult = DialogResult.OK;
 			}
 			catch(Exception)
 			{
 			}
-			this.DialogResult = DialogResult.OK;
 		}
 	}
 }

@@ -348,6 +348,7 @@ namespace ObroLin
                 // With no list assigned this throws, the catch swallows it, and nothing is added.
                 _list.Add(entry);
                 Reload();
+                OnListChangedEvent();
             }
             catch (Exception)
             {
@@ -413,23 +414,22 @@ namespace ObroLin
 		}
 
         /// <summary>
-        /// Fields are assigned in order. Non-numeric days text makes Convert throw after path and
-        /// isdaydir are stored, so daysback keeps its old value.
+        /// Non-numeric days text makes Convert throw before any field is stored, and the dialog
+        /// stays open.
         /// </summary>
         protected override void buttonOk_Click(object sender, EventArgs e)
 		{
 			try
 			{
+                ((SearchPathEntry)_entry).daysback = Convert.ToInt32(textBoxdaysback.Text);
                 ((SearchPathEntry)_entry).path = textBoxPath.Text;
                 ((SearchPathEntry)_entry).isdaydir = checkBoxdaydir.Checked;
-                ((SearchPathEntry)_entry).daysback = Convert.ToInt32(textBoxdaysback.Text);
+                this.DialogResult = DialogResult.OK;
 			}
 			catch(Exception)
 			{
 
 			}
-            // Outside the try block, so the dialog returns OK even when a field failed to convert.
-            this.DialogResult = DialogResult.OK;
 		}
 
         protected override void Dispose(bool disposing)
@@ -575,6 +575,7 @@ namespace ObroLin
                 entry.name = "-NEW-";
                 _list.Add(entry);
                 Reload();
+                OnListChangedEvent();
             }
             catch (Exception)
             {
