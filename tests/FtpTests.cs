@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using BaseList;
@@ -261,6 +262,28 @@ public class FtpTests
 
 		// Login clears the abort again.
 		Assert.True(f.Login(servers.Site(false), -1));
+
+		// pure-ftpd answers LIST only once the data connection is open: the command waits, holding
+		// ftplock, and the abort still ends the wait at once.
+		string reply = "";
+		int code = 0;
+		Assert.True(f.Command("PASV", ref reply, ref code));
+		Thread list = new Thread(() => result = f.Command("LIST", ref reply, ref code));
+		list.IsBackground = true;
+		list.Start();
+		object ftplock = typeof(ftp.Ftp).GetField("ftplock", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
+		DateTime end = DateTime.Now.AddSeconds(5);
+		while (Monitor.TryEnter(ftplock))
+		{
+			Monitor.Exit(ftplock);
+			Assert.True(DateTime.Now < end);
+			Thread.Sleep(10);
+		}
+		watch.Restart();
+		f.abort = true;
+		Assert.True(list.Join(3000));
+		Assert.False(result);
+		Assert.True(watch.Elapsed.TotalSeconds < 3);
 		f.Logoff();
 	}
 

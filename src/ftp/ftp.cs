@@ -90,9 +90,9 @@ namespace ftp
         }
 
         /// <summary>
-        /// class constructor
+        /// static constructor: the handlers are added once, not once per instance
         /// </summary>
-        public Ftp()
+        static Ftp()
         {
             OnException += new ExceptionEventHandler(NoEventHandler);
             OnWarning += new WarningEventHandler(NoEventHandler);
@@ -495,13 +495,13 @@ namespace ftp
                     if (csuccess == false)
                         if (target.lastcode != 550)
                             return true; // make dir failed
+
+                    if (target.ChangeDir(newdir, ref csuccess) == false)
+                        return false; // error occured
+
+                    if (csuccess == false)
+                        return true; // change dir failed
                 }
-
-                if (target.ChangeDir(newdir, ref csuccess) == false)
-                    return false; // error occured
-
-                if (csuccess == false)
-                    return true; // change dir failed
 
                 string[] dirlist = null;
                 string[] targetdirlist = null;
@@ -681,10 +681,12 @@ namespace ftp
 
             set
             {
+                // set before the lock, which a command holds while it waits for the reply
+                cs.abort = value;
+
                 Monitor.Enter(ftplock);
 
                 _abort = value;
-                cs.abort = value;
 
                 Monitor.Exit(ftplock);
             }
@@ -1556,10 +1558,16 @@ namespace ftp
 
                     // list files and dirs
                     if (Command("LIST -al", ref reply, ref code) == false)
+                    {
+                        cs.Close();
                         return false; // error occured
+                    }
 
                     if (code != 150)
+                    {
+                        cs.Close();
                         return true; // list failed
+                    }
 
                     if (_protp == true)
                     {
