@@ -60,12 +60,18 @@ public class SslTests
 	}
 
 	[Fact]
-	public void Version_and_error_text()
+	public void Version_error_text_and_tmp_dh()
 	{
 		Assert.StartsWith("OpenSSL 3", OpenSSL.SSL_version());
-		IntPtr ctx = OpenSSL.SSL_CTX_new(OpenSSL.Methods.SSLv23_client_method());
+		IntPtr ctx = OpenSSL.SSL_CTX_new(OpenSSL.Methods.SSLv23_server_method());
 		Assert.Equal(0, OpenSSL.SSL_CTX_use_certificate_chain_file(ctx, "/nonexistent/cert.pem"));
 		Assert.StartsWith("error:", OpenSSL.GetError());
+
+		string dh = Path.Combine(servers.Dir, "dh.pem");
+		Servers.Run("openssl", "genpkey -genparam -algorithm DH -pkeyopt dh_param:ffdhe2048 -out " + dh);
+		IntPtr bio = OpenSSL.BIO_new_file(dh, "r");
+		Assert.Equal(1, OpenSSL.SSL_CTX_set_tmp_dh(ctx, OpenSSL.PEM_read_bio_DHparams(bio, IntPtr.Zero, IntPtr.Zero, IntPtr.Zero)));
+		OpenSSL.BIO_free(bio);
 		OpenSSL.SSL_CTX_free(ctx);
 	}
 

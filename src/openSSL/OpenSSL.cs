@@ -136,8 +136,13 @@ namespace openSSL
 			SSL_SESS_CACHE_NO_INTERNAL                         = (SSL_SESS_CACHE_NO_INTERNAL_LOOKUP|SSL_SESS_CACHE_NO_INTERNAL_STORE),
 		}
 
-		[DllImport ( libeay )]
-		public static extern int SSL_CTX_set_tmp_dh ( IntPtr ctx, IntPtr dh );
+		/// <summary>
+		/// Like SSL_CTX_set_options, a macro over SSL_CTX_ctrl with no export of its own.
+		/// </summary>
+		public static int SSL_CTX_set_tmp_dh ( IntPtr ctx, IntPtr dh )
+		{
+			return SSL_CTX_ctrl ( ctx, (int)SslCtrl.SSL_CTRL_SET_TMP_DH, 0, dh );
+		}
 
 		[DllImport ( ssleay )]
 		public static extern int SSL_pending ( IntPtr ssl );
