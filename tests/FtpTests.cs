@@ -265,9 +265,9 @@ public class FtpTests
 
 		// pure-ftpd answers LIST only once the data connection is open: the command waits, holding
 		// ftplock, and the abort still ends the wait at once.
-		string reply = "";
+		string reply = "", pasv = "";
 		int code = 0;
-		Assert.True(f.Command("PASV", ref reply, ref code));
+		Assert.True(f.Command("PASV", ref pasv, ref code));
 		Thread list = new Thread(() => result = f.Command("LIST", ref reply, ref code));
 		list.IsBackground = true;
 		list.Start();
@@ -284,6 +284,9 @@ public class FtpTests
 		Assert.True(list.Join(3000));
 		Assert.False(result);
 		Assert.True(watch.Elapsed.TotalSeconds < 3);
+		// the data connection lets pure-ftpd end LIST, so the session ends at Logoff
+		string[] hostport = pasv.Split('(', ')')[1].Split(',');
+		new TcpClient("127.0.0.1", int.Parse(hostport[4]) * 256 + int.Parse(hostport[5])).Close();
 		f.Logoff();
 	}
 
