@@ -446,8 +446,7 @@ namespace ObroLin
 		
 		protected override BaseEdit GetEditor( int index )
 		{
-			BaseList.SearchPathEntry _entry = (BaseList.SearchPathEntry)_list[index];
-			return new SearchPathEdit(_entry);
+			return new SearchPathEdit((BaseList.SearchPathEntry)_list[index]);
 		}
 	}
 
@@ -533,8 +532,7 @@ namespace ObroLin
 		
 		protected override BaseEdit GetEditor( int index )
 		{
-			BaseList.CompleteExcludeDir _entry = (BaseList.CompleteExcludeDir)_list[index];
-			return new ExcludeCompleteDirEdit(_entry);
+			return new ExcludeCompleteDirEdit((BaseList.CompleteExcludeDir)_list[index]);
 		}
 	}
 
@@ -616,8 +614,7 @@ namespace ObroLin
 		
 		protected override BaseEdit GetEditor( int index )
 		{
-			BaseList.DirListExcludeDir _entry = (BaseList.DirListExcludeDir)_list[index];
-			return new ExcludeDirListEdit(_entry);
+			return new ExcludeDirListEdit((BaseList.DirListExcludeDir)_list[index]);
 		}
 	}
 }

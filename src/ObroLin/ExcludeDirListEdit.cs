@@ -74,7 +74,7 @@ namespace ObroLin
 			InitializeComponent();
 		}
 		public ExcludeDirListEdit(DirListExcludeDir entry)
-			:base((BaseEntry)entry)
+			:base(entry)
 		{
 			// Keeps the entry so buttonOk_Click can write the pattern back to it.
 			_entry = entry;

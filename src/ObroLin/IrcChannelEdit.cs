@@ -213,7 +213,7 @@ namespace ObroLin
 			InitializeComponent();
 		}
 
-		public IrcChannelEdit(IrcChannel entry, bool showAutoFill) : base((BaseEntry)entry)
+		public IrcChannelEdit(IrcChannel entry, bool showAutoFill) : base(entry)
 		{
 			_entry = entry;
 			InitializeComponent();

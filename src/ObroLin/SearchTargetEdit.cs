@@ -98,7 +98,7 @@ namespace ObroLin
 			InitializeComponent();
 		}
 
-		public SearchTargetEdit(SearchTargetEntry entry) : base((BaseEntry)entry)
+		public SearchTargetEdit(SearchTargetEntry entry) : base(entry)
 		{
 			_entry = entry;
 			InitializeComponent();

@@ -117,7 +117,7 @@ namespace ObroLin
 			InitializeComponent();
 		}
 		public SiteEntryEdit(BncEntry entry)
-			:base((BaseEntry)entry)
+			:base(entry)
 		{
 			_entry = entry;
 			InitializeComponent();

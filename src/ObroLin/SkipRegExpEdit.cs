@@ -113,7 +113,7 @@ namespace ObroLin
 			InitializeComponent();
 		}
 
-		public SkipRegExpEdit(SkipTargetEntry entry) : base((BaseEntry)entry)
+		public SkipRegExpEdit(SkipTargetEntry entry) : base(entry)
 		{
 			_entry = entry;
 			InitializeComponent();

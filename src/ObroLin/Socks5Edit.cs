@@ -176,7 +176,7 @@ namespace ObroLin
 			InitializeComponent();
 		}
 
-		public Socks5Edit(Socks5Entry entry) : base((BaseEntry)entry)
+		public Socks5Edit(Socks5Entry entry) : base(entry)
 		{
 			_entry = entry;
 			InitializeComponent();
