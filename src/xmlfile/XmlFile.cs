@@ -240,8 +240,7 @@ namespace xmlfile
                 return res;
 			} catch (Exception e){
 				e.ToString();
-                byte[] res = new byte[0];
-                return res;
+                return new byte[0];
 			}
         }
 
