@@ -41,7 +41,7 @@ namespace ObroLin {
                 textBoxFtppass.Text = ((FtpEntry)_entry).userpass;
                 textBoxFtpsearchregexp.Text = ((FtpEntry)_entry).searchregexp;
                 comboBoxSockslist.Items.Clear();
-                // "NONE" is always item 0, and the selection handler matches this exact text to
+                // "NONE" is always item 0, and WriteSocks5Choice matches this exact text to
                 // clear every proxy field on the entry.
                 comboBoxSockslist.Items.Add("NONE");
                 for (int i = 0; i < socks5list.Count; i++) {
@@ -84,7 +84,7 @@ namespace ObroLin {
 
         /// <summary>
         /// Copies every text and check field back onto the entry, then the chosen proxy through
-        /// the combo box handler.
+        /// WriteSocks5Choice.
         /// </summary>
         protected override void buttonOk_Click(object sender, EventArgs e) {
             try {
@@ -109,7 +109,7 @@ namespace ObroLin {
                 ((FtpEntry)_entry).usestat = checkBoxStatl.Checked;
                 ((FtpEntry)_entry).working = checkBoxWorking.Checked;
                 ((FtpEntry)_entry).iscompletedir = checkBoxCompleteIsDir.Checked;
-                comboBoxSockslist_SelectedIndexChanged(sender, e);
+                WriteSocks5Choice();
                 DialogResult = DialogResult.OK;
             } catch (Exception) {
             }
@@ -121,7 +121,7 @@ namespace ObroLin {
         /// Writes the chosen proxy onto the entry; buttonOk_Click calls it, so Cancel leaves the
         /// entry as it was.
         /// </summary>
-        private void comboBoxSockslist_SelectedIndexChanged(object sender, EventArgs e) {
+        private void WriteSocks5Choice() {
             try {
                 // Choosing "NONE" turns the proxy off and resets host, port, login and SSL to
                 // empty, 0 or false.
@@ -171,7 +171,7 @@ namespace ObroLin {
         #region Property
 
         /// <summary>
-        /// Kept from the constructor; _socks5list is searched again on every combo selection.
+        /// Kept from the constructor; _socks5list is searched again each time Ok is pressed.
         /// </summary>
         private List<BaseEntry> _sectionlist;
         private List<BaseEntry> _socks5list;

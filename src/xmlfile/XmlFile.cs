@@ -196,8 +196,8 @@ namespace xmlfile
         public string getSHA1(string input)
         {
 			try {
-                System.Security.Cryptography.SHA1 md5Hasher = System.Security.Cryptography.SHA1.Create();
-                byte[] data = md5Hasher.ComputeHash(System.Text.Encoding.Default.GetBytes(input));
+                System.Security.Cryptography.SHA1 sha1Hasher = System.Security.Cryptography.SHA1.Create();
+                byte[] data = sha1Hasher.ComputeHash(System.Text.Encoding.Default.GetBytes(input));
                 System.Text.StringBuilder sBuilder = new System.Text.StringBuilder();
 
                 for (int i = 0; i < data.Length; i++)
@@ -258,10 +258,10 @@ namespace xmlfile
 			try {
                 deskey = new System.Security.Cryptography.DESCryptoServiceProvider();
 				string str = getMD5(k);
-                byte[] key2 = System.Text.Encoding.UTF8.GetBytes(str.ToCharArray(), 0, 8);
-                byte[] iv2 = System.Text.Encoding.UTF8.GetBytes(des_iv);
-                deskey.Key = key2;
-				deskey.IV = iv2;
+                byte[] key = System.Text.Encoding.UTF8.GetBytes(str.ToCharArray(), 0, 8);
+                byte[] iv = System.Text.Encoding.UTF8.GetBytes(des_iv);
+                deskey.Key = key;
+				deskey.IV = iv;
                 use_des = true;
                 pass = k;
 			} catch (Exception e){
