@@ -29,7 +29,7 @@ namespace openSSL
 		public static extern void Set_ssl_verify ( IntPtr ssl );
 
 		[DllImport ( helperdll, EntryPoint = "Set_ctx_verify" )]
-		public static extern void Set_ctx_verify ( IntPtr ssl );
+		public static extern void Set_ctx_verify ( IntPtr ctx );
 
 		//-------------------------------------------------------------------
 		internal const string ssleay = "ssleay32.dll";
@@ -51,7 +51,7 @@ namespace openSSL
 		public static extern void SSL_CTX_free ( IntPtr ctx );
 
 		[DllImport ( ssleay )]
-		public static extern int SSL_CTX_set_default_verify_paths ( IntPtr ssl );
+		public static extern int SSL_CTX_set_default_verify_paths ( IntPtr ctx );
 
 		[DllImport ( ssleay )]
 		public static extern int SSL_CTX_ctrl ( IntPtr ctx, int cmd, int args, IntPtr parg );
